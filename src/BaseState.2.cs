@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+/// <summary>
+/// Holds the player's state slots, speeds and flags for other scripts to read; it runs no per-frame
+/// logic itself.
+/// </summary>
+public class BaseState : MonoBehaviour
+{
+   
+    public basestate Idle;
+    public basestate Run;
+    public basestate Shoot;
+    public basestate Hurt;
+    public basestate Die;
+    public basestate Jump;
+    public basestate Climb;
+    public bool IsClimb=false;
+    public bool IsSwallowing=false;
+    public bool IsSwallowed=false;
+    public List<GameObject> SwallowableObj;
+    public GameObject swObj;
+    public int anis;
+    public Transform gun;
+    public GameObject bullet;
+    public int goal = 0;
+    public float Runspeed = 4f;
+    public float JumpSpeed = 10f;
+    public Animator anim;
+    public bool PlayerChoice = true;
+     public bool IsGround=true;
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Assigned in Start, so before that anim holds only its Inspector value.
+        anim=GetComponent<Animator>();
+         
+      
+    }
+    
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
