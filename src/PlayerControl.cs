@@ -260,6 +260,10 @@ public class PlayerControl : BaseState
     //检测碰撞
     public void OnTriggerEnter2D(Collider2D collision)
     {
+        if (collision.gameObject.tag == "Ladder")
+        {
+            IsClimb = true;
+        }
         // Hits count only from the rival's projectile, found by its clone name; the points lost
         // here go to the other player, so the total stays constant.
         if (collision.gameObject.name == "fire2(Clone)"&&IsControl&&PlayerChoice)

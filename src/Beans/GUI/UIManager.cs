@@ -72,6 +72,15 @@ namespace Beans.GUI
 
         }
 
+        // escape goes to the panel opened last
+        private void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Escape) && UIPanelList.Count != 0)
+            {
+                UIPanelList[UIPanelList.Count - 1].OnCancelButton();
+            }
+        }
+
         // the callback that should execute when panel is closing
         internal void OnPanelClosing(BasicPanel panel)
         {
@@ -126,8 +135,8 @@ namespace Beans.GUI
             {
                 // A failed load still caches null, so a missing prefab is not retried and no
                 // warning is logged on later calls.
-                UIPrefabs_Cached.TryAdd(name, Resources.Load<GameObject>($"{_Dir_UIPrefabs}/{name}"));
-                if (!UIPrefabs_Cached.TryGetValue(name, out Prefab))
+                UIPrefabs_Cached.TryAdd(name, Prefab = Resources.Load<GameObject>($"{_Dir_UIPrefabs}/{name}"));
+                if (Prefab == null)
                 {
                     Debug.LogWarning($"UIManager: UI:{name} not found!");
                 }

@@ -23,7 +23,8 @@ namespace Beans.GUI.Panels
         public InGameTimer timeleft;
 
 		/// <summary>
-		/// Runs in Awake so score displays get their players before their own Start reads them.
+		/// Runs in Awake so score and health displays get their players before their own Start reads
+		/// them.
 		/// </summary>
 		private void Awake()
 		{
@@ -41,6 +42,8 @@ namespace Beans.GUI.Panels
             }
             scoreDisplay_P1.PlayerObject = Player1;
             scoreDisplay_P2.PlayerObject = Player2;
+            healthDisplay_P1.PlayerObject = Player1;
+            healthDisplay_P2.PlayerObject = Player2;
 		}
 
         private void Start()
@@ -50,6 +53,12 @@ namespace Beans.GUI.Panels
 
             Text_Timer = transform.Find("Text_Timer").GetComponent<TMP_Text>();
             timeleft =  GameObject.Find("Timer").GetComponent<InGameTimer>();
+        }
+
+        // escape in the match pauses instead of closing the HUD
+        public override void OnCancelButton()
+        {
+            UIManager.Instance.Open("PauseMenu");
         }
 
         public void OnViewUpdate()

@@ -19,12 +19,12 @@ namespace Beans.GUI.Panels
         private void Start()
         {
             Button_Start = transform.Find("Button_Start").GetComponent<Button>();
-            // Button_Settings is not looked up or wired here, so Event_Settings is reached only
-            // from elsewhere.
+            Button_Settings = transform.Find("Button_Settings").GetComponent<Button>();
             Button_Quit = transform.Find("Button_Quit").GetComponent<Button>();
             Button_Credits = transform.Find("Button_Credits").GetComponent<Button>();
 
             Button_Start.onClick.AddListener(Event_Start);
+            Button_Settings.onClick.AddListener(Event_Settings);
             Button_Quit.onClick.AddListener(Event_Quit);
             Button_Credits.onClick.AddListener(Event_Credits);
         }
