@@ -142,7 +142,7 @@ public static class Program
         Make("Timer", 0, 0).AddComponent<InGameTimer>().timeleft = 90;
         Make("GameControl", 0, 0).AddComponent<GameControl>();
 
-        var coin = Make("Coin", -6, -2);
+        var coin = Make("Coin", -5, -2);
         Trigger(coin, 0.5f, 0.5f);
         coin.AddComponent<Coin>().img = coin.AddComponent<SpriteRenderer>();
         var gem = Make("Gem", -10, -2);

@@ -124,10 +124,24 @@ namespace UnityEngine
                     Kill(d.target);
                 }
             }
+            Starts();
         }
 
-        // Start runs once before a script's first FixedUpdate or Update.
         static void Each(string message)
+        {
+            Starts();
+            foreach (var script in Scripts())
+            {
+                if (script.started)
+                {
+                    Send(script, message);
+                }
+            }
+        }
+
+        // Start runs once before a script's first FixedUpdate or Update, and by the end of the frame
+        // it was made in, so that input between frames finds it started.
+        static void Starts()
         {
             foreach (var script in Scripts())
             {
@@ -135,13 +149,6 @@ namespace UnityEngine
                 {
                     script.started = true;
                     Send(script, "Start");
-                }
-            }
-            foreach (var script in Scripts())
-            {
-                if (script.started)
-                {
-                    Send(script, message);
                 }
             }
         }
