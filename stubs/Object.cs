@@ -34,8 +34,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0)
         {
-            var target = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (target != null)
+            if (obj is GameObject target && target)
             {
                 Engine.destroys.Add((target, t > 0 ? Engine.time + t : float.MinValue));
             }
