@@ -347,7 +347,7 @@ namespace UnityEngine
         internal virtual bool keepWaiting => false;
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal IEnumerator routine;
         internal string name;
