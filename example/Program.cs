@@ -73,7 +73,7 @@ public static class Program
                 Engine.SetAxis(string.Join(" ", w[1..^1]), value);
                 break;
             case "click" when w.Length == 2:
-                var button = UnityEngine.Object.FindObjectsOfType<Button>().LastOrDefault(b => b.name == w[1]);
+                var button = Active<Button>(w[1]);
                 if (button == null)
                 {
                     Console.WriteLine($"no active button {w[1]}");
@@ -82,11 +82,39 @@ public static class Program
                 button.onClick.Invoke();
                 Engine.Run(0);
                 break;
+            case "set" when w.Length == 3 && number:
+                // As a player's hand would: the control's value changes and its onValueChanged fires.
+                var slider = Active<Slider>(w[1]);
+                var dropdown = Active<TMP_Dropdown>(w[1]);
+                var toggle = Active<Toggle>(w[1]);
+                if (slider != null)
+                {
+                    slider.value = value;
+                }
+                else if (dropdown != null)
+                {
+                    dropdown.value = (int)value;
+                }
+                else if (toggle != null)
+                {
+                    toggle.isOn = value != 0;
+                }
+                else
+                {
+                    Console.WriteLine($"no active control {w[1]}");
+                    break;
+                }
+                Engine.Run(0);
+                break;
             case "wait" when w.Length == 2 && number:
                 Engine.Run(value);
                 break;
             case "show" when w.Length == 1:
-                Console.WriteLine($"scene={SceneManager.GetActiveScene().name} timeScale={Time.timeScale}");
+                var mixer = AudioController.Instance.globalAudioMixer;
+                mixer.GetFloat("BGMVolume", out var bgm);
+                mixer.GetFloat("SFXVolume", out var sfx);
+                Console.WriteLine($"scene={SceneManager.GetActiveScene().name} timeScale={Time.timeScale}"
+                    + $" screen={Screen.width}x{Screen.height} fullScreen={Screen.fullScreen} BGMVolume={bgm:0.#}dB SFXVolume={sfx:0.#}dB");
                 foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
                 {
                     Show(root, 0);
@@ -104,8 +132,7 @@ public static class Program
         {
             return;
         }
-        var p = t.position;
-        var line = $"{new string(' ', 2 * depth)}{t.name} ({p.x:0.##}, {p.y:0.##})";
+        var line = $"{new string(' ', 2 * depth)}{t.name} {Pair(t.position)}";
         var text = t.GetComponent<Text>()?.text ?? t.GetComponent<TMP_Text>()?.text;
         if (!string.IsNullOrEmpty(text))
         {
@@ -116,12 +143,40 @@ public static class Program
         {
             line += $" [{sprite.name}]";
         }
+        line += t.GetComponent<Slider>() is Slider slider ? $" value={slider.value:0.##}" : "";
+        line += t.GetComponent<Toggle>() is Toggle toggle ? $" isOn={toggle.isOn}" : "";
+        line += t.GetComponent<TMP_Dropdown>() is TMP_Dropdown dropdown ? $" value={dropdown.value}" : "";
+        var source = t.GetComponent<AudioSource>();
+        if (source != null && source.isPlaying && source.clip != null)
+        {
+            line += $" playing={source.clip.name}";
+        }
+        var renderer = t.GetComponent<SpriteRenderer>();
+        var color = renderer?.color ?? t.GetComponent<Text>()?.color ?? t.GetComponent<TMP_Text>()?.color;
+        if (color?.a < 1)
+        {
+            line += $" alpha={color.Value.a:0.##}";
+        }
+        var texture = renderer?.material.mainTextureOffset ?? Vector2.zero;
+        line += texture.Equals(Vector2.zero) ? "" : $" textureOffset={Pair(texture)}";
+        var offset = t.GetComponent<Collider2D>()?.offset ?? Vector2.zero;
+        line += offset.Equals(Vector2.zero) ? "" : $" offset={Pair(offset)}";
+        var animator = t.GetComponent<Animator>();
+        if (animator != null)
+        {
+            line += string.Concat(Engine.Integers(animator).Select(i => $" {i.Key}={i.Value}"));
+        }
         Console.WriteLine(line);
         foreach (Transform child in t)
         {
             Show(child, depth + 1);
         }
     }
+
+    static string Pair(Vector2 v) => $"({v.x:0.##}, {v.y:0.##})";
+
+    static T Active<T>(string name) where T : Component =>
+        UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault(c => c.name == name);
 
     // ---------------- The game scene ---------------- //
 
@@ -205,6 +260,8 @@ public static class Program
         var tip = Make("TextTip", 0, 3);
         tip.AddComponent<TMP_Text>().text = "Shoot the windmill!";
         tip.AddComponent<TextTip>();
+        var teach = Make("Tip", 0, 2);
+        teach.AddComponent<Tip>().TeachText = teach.AddComponent<Text>();
         Wake();
     }
 

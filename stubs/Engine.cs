@@ -48,6 +48,9 @@ namespace UnityEngine
 
         public static void SetAxis(string name, float value) => axes[name] = value;
 
+        // The integers an Animator has been given, for a host to print.
+        public static IReadOnlyDictionary<string, int> Integers(Animator animator) => animator.integers;
+
         public static void Reset()
         {
             foreach (var go in objects)

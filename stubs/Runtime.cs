@@ -87,7 +87,7 @@ namespace UnityEngine
     // Keeps the parameters and triggers it is given.
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, int> integers = new();
+        internal readonly Dictionary<string, int> integers = new();
         internal readonly List<string> triggers = new();
 
         public void SetInteger(string name, int value) => integers[name] = value;

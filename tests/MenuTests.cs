@@ -76,20 +76,19 @@ public class MenuTests : GameTest
         Assert.Equal(0.5f, sfx.value, 3);
         Assert.Equal(0, Mixer("BGMVolume"), 3);
 
-        bgm.value = 0.5f;
-        sfx.value = 0;
+        Do("set Slider_BGMVolume 0.5");
+        Do("set Slider_SFXVolume 0");
         Assert.Equal(-6.02f, Mixer("BGMVolume"), 2);
         Assert.Equal(-80, Mixer("SFXVolume"), 3);
 
-        Get<Toggle>("Toggle_FullScreen").isOn = true;
+        Do("set Toggle_FullScreen 1");
         Assert.True(Screen.fullScreen);
-        var resolution = Get<TMP_Dropdown>("Dropdown_Resolution");
-        resolution.value = 2;
+        Do("set Dropdown_Resolution 2");
         Assert.Equal((2560, 1440, true), (Screen.width, Screen.height, Screen.fullScreen));
-        Get<Toggle>("Toggle_FullScreen").isOn = false;
-        resolution.value = 1;
+        Do("set Toggle_FullScreen 0");
+        Do("set Dropdown_Resolution 1");
         Assert.Equal((1920, 1080, false), (Screen.width, Screen.height, Screen.fullScreen));
-        resolution.value = 0;
+        Do("set Dropdown_Resolution 0");
         Assert.Equal((1280, 720), (Screen.width, Screen.height));
 
         Do("key Escape");

@@ -91,9 +91,8 @@ public class SceneryTests : GameTest
     [Fact]
     public void TipFadesInHoldsFadesOutAndOnlyThenTakesTheSameText()
     {
-        var go = new GameObject("Tip");
-        var tip = go.AddComponent<Tip>();
-        tip.TeachText = go.AddComponent<Text>();
+        StartMatch();
+        var tip = Get<Tip>("Tip");
         var info = new GameObject("Info").AddComponent<Text>();
         info.text = "Jump with Space";
         tip.TeachInfo(info);
