@@ -93,14 +93,13 @@ namespace UnityEngine
 
         static (Collider2D, Collider2D) Pair(Collider2D a, Collider2D b) => a.id < b.id ? (a, b) : (b, a);
 
-        static List<Collider2D> Colliders() =>
-            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+        static List<Collider2D> Colliders() => Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList();
 
         internal static void Step(float dt)
         {
             var colliders = Colliders();
             var bodies = colliders.ToDictionary(c => c, c => c.Body());
-            foreach (var body in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
+            foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 body.transform.position += (Vector3)(body.velocity * dt);
                 var own = body.GetComponent<Collider2D>();
