@@ -158,17 +158,17 @@ namespace DG.Tweening
         public static Tween DOPath(this Transform target, Vector3[] path, float duration)
         {
             var points = new List<Vector3>();
+            var length = 0f;
             return new Tween(duration, () =>
             {
                 points.Add(target.position);
                 points.AddRange(path);
-            }, t =>
-            {
-                var length = 0f;
                 for (int i = 1; i < points.Count; i++)
                 {
                     length += (points[i] - points[i - 1]).magnitude;
                 }
+            }, t =>
+            {
                 var left = t * length;
                 for (int i = 1; i < points.Count; i++)
                 {
