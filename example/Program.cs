@@ -255,6 +255,7 @@ public static class Program
         typeof(BackGround).GetField("moveSpeed", BindingFlags.Instance | BindingFlags.NonPublic)
             .SetValue(background.AddComponent<BackGround>(), new Vector2(0.1f, 0));
         var view = Make("Main Camera", 0, 0).AddComponent<CameraPositioning>();
+        view.transform.position = new Vector3(0, 0, -10);
         view.Player1 = p1;
         view.Player2 = p2;
         var tip = Make("TextTip", 0, 3);

@@ -41,6 +41,6 @@ public class CameraPositioning : MonoBehaviour
                 ExpectedCameraPosition = Transform_P1.position;
             }
         }
-        this.transform.position = ExpectedCameraPosition;
+        this.transform.position = new Vector3(ExpectedCameraPosition.x, ExpectedCameraPosition.y, transform.position.z);
     }
 }

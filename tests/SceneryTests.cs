@@ -75,7 +75,8 @@ public class SceneryTests : GameTest
     {
         StartMatch();
         Engine.Run(0);
-        Assert.Equal((0f, -2f), (Find("Main Camera").transform.position.x, Find("Main Camera").transform.position.y));
+        var view = Find("Main Camera").transform;
+        Assert.Equal((0f, -2f, -10f), (view.position.x, view.position.y, view.position.z));
         Place("Player2", 5, -2);
         Engine.Run(0.05f);
         Assert.Equal(0.7f, Get<SpriteRenderer>("Player2").color.a, 3);
@@ -85,7 +86,7 @@ public class SceneryTests : GameTest
 
         Place("Player1", -20, -5.5f);
         Engine.Run(0);
-        Assert.Equal(8, Find("Main Camera").transform.position.x, 3);
+        Assert.Equal(8, view.position.x, 3);
     }
 
     [Fact]
