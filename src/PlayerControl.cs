@@ -734,22 +734,23 @@ public class PlayerControl : BaseState
     /// </summary>
     public IEnumerator rset()
     {
+        GameObject rival = swObj;
         float f = 5;
         while(f > 0)
         {
             f -= Time.deltaTime;
             yield return null;
         }
-        swObj.SetActive(true);
+        rival.SetActive(true);
         if (PlayerChoice)
         {
             GameObject.Find("Born2").GetComponent<Born>().sttt();
-            swObj.transform.localScale = new Vector3(-1, 1, 1);
+            rival.transform.localScale = new Vector3(-1, 1, 1);
         }
         else if (!PlayerChoice)
         {
             GameObject.Find("Born1").GetComponent<Born>().sttt();
-            swObj.transform.localScale = new Vector3(1, 1, 1);
+            rival.transform.localScale = new Vector3(1, 1, 1);
         }
         StopCoroutine("rset");
     }

@@ -160,6 +160,12 @@ public class MatchTests : GameTest
         Engine.Run(0.6f);
         Assert.True(P1.IsControl);
         Assert.Equal("4", Find("Text_P2Respawn").GetComponent<TMPro.TMP_Text>().text);
+        // A fish swallowed while the rival waits does not take its place.
+        var fish = Object.Instantiate(Resources.Load<GameObject>("Prefabs/fish"));
+        fish.GetComponent<FishAnimation>().Setup(new Vector2(-6.8f, -2), 0, 0.1f, 10);
+        Engine.Run(0.05f);
+        Do("key k");
+        Assert.False(fish);
         Engine.Run(4.5f);
         Assert.Equal((8f, -2f), (X("Player2"), Y("Player2")));
         Assert.Equal("", Find("Text_P2Respawn").GetComponent<TMPro.TMP_Text>().text);
