@@ -29,6 +29,11 @@ namespace Beans.Audio
             SceneManager.sceneLoaded += OnSceneLoaded;
         }
 
+        private void OnDisable()
+        {
+            SceneManager.sceneLoaded -= OnSceneLoaded;
+        }
+
         private void OnSceneLoaded(Scene scene, LoadSceneMode loadMode)
         {
             // Always stops the menu loop first so it cannot keep running in the game scene.

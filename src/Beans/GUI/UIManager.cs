@@ -40,9 +40,12 @@ namespace Beans.GUI
             _Canvas_Normal = _UIRoot.transform.Find("Normal").GetComponent<Canvas>();
             _Canvas_PopUp = _UIRoot.transform.Find("PopUp").GetComponent<Canvas>();
 
-            // Subscribed on every enable and never removed in this class, so each re-enable adds
-            // one more handler.
             SceneManager.sceneLoaded += OnSceneLoaded;
+        }
+
+        private void OnDisable()
+        {
+            SceneManager.sceneLoaded -= OnSceneLoaded;
         }
 
         private void OnSceneLoaded(Scene scene, LoadSceneMode loadMode)
