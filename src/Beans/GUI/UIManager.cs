@@ -136,12 +136,13 @@ namespace Beans.GUI
         {
             if (!UIPrefabs_Cached.TryGetValue(name, out var Prefab))
             {
-                // A failed load still caches null, so a missing prefab is not retried and no
-                // warning is logged on later calls.
+                // A failed load is dropped from the cache again, so a missing prefab is retried and
+                // warned of on each call.
                 UIPrefabs_Cached.TryAdd(name, Prefab = Resources.Load<GameObject>($"{_Dir_UIPrefabs}/{name}"));
                 if (Prefab == null)
                 {
                     Debug.LogWarning($"UIManager: UI:{name} not found!");
+                    UIPrefabs_Cached.Remove(name);
                 }
             }
 
