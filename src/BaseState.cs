@@ -8,13 +8,13 @@ using DG.Tweening;
 public class BaseState : MonoBehaviour
 {
    
-    public basestate Idle;
-    public basestate Run;
-    public basestate Shoot;
-    public basestate Hurt;
-    public basestate Die;
-    public basestate Jump;
-    public basestate Climb;
+    public PlayerState Idle;
+    public PlayerState Run;
+    public PlayerState Shoot;
+    public PlayerState Hurt;
+    public PlayerState Die;
+    public PlayerState Jump;
+    public PlayerState Climb;
     public bool IsClimb=false;
     public bool IsSwallowing=false;
     public bool IsSwallowed=false;

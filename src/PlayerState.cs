@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 //状态模式的父类
-public abstract class basestate
+public abstract class PlayerState
 {
     ///<summary>
     ///指定当前状态下的角色
