@@ -11,7 +11,7 @@ public class Born : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Places the player on this spawn point at startup; sttt repeats it for a respawn.
+        // Places the player on this spawn point at startup; Respawn repeats it later.
         playerControl.transform.position = transform.position;
     }
 
@@ -21,7 +21,7 @@ public class Born : MonoBehaviour
         
     }
 
-    public void sttt()
+    public void Respawn()
     {
         playerControl.transform.position = transform.position;
 

@@ -41,12 +41,12 @@ public class Enemy : MonoBehaviour
 
     private void OnEnable()
     {
-        StartCoroutine("swallowdedd");
+        StartCoroutine("swallowed");
     }
     /// <summary>
     /// Keeps the "Enemy" tag off for half a second after enabling, then flips direction once.
     /// </summary>
-    public IEnumerator swallowdedd()
+    public IEnumerator swallowed()
     {
         // This local hides the field of the same name, so the field's hit cooldown is left
         // untouched.
@@ -60,7 +60,7 @@ public class Enemy : MonoBehaviour
         gameObject.tag = "Enemy";
         OverTurn();
 
-        StopCoroutine("swallowdedd");
+        StopCoroutine("swallowed");
     }
 
     public void Awake()

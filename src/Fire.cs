@@ -79,7 +79,7 @@ public class Fire : MonoBehaviour
     {
     }
 
-    public void start()
+    public void Hit()
     {
         col.enabled = false;
         StartCoroutine(hitd());

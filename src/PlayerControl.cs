@@ -270,7 +270,7 @@ public class PlayerControl : BaseState
         {
             goal -= 10;
             GameObject.Find("Player2").GetComponent<PlayerControl>().goal += 10;
-            StartCoroutine(TU());
+            StartCoroutine(Stun());
             // Knockback pushes away from the projectile by 2 units per second; when the x
             // positions are equal, velocity is left unchanged.
             if (collision.gameObject.transform.position.x - transform.position.x > 0)
@@ -282,13 +282,13 @@ public class PlayerControl : BaseState
                 rb.velocity = Vector2.left * -2;
             }
             // The projectile is told about the hit after the score and knockback are applied.
-            collision.gameObject.GetComponent<Fire>().start();
+            collision.gameObject.GetComponent<Fire>().Hit();
         }
         if (collision.gameObject.name == "fire1(Clone)"&&IsControl&& !PlayerChoice)
         {
             goal -= 10;
             GameObject.Find("Player1").GetComponent<PlayerControl>().goal += 10;
-            StartCoroutine(TU());
+            StartCoroutine(Stun());
             if (collision.gameObject.transform.position.x - transform.position.x > 0)
             {
                 rb.velocity = Vector2.left * 2;
@@ -297,7 +297,7 @@ public class PlayerControl : BaseState
             {
                 rb.velocity = Vector2.left * -2;
             }
-            collision.gameObject.GetComponent<Fire>().start();
+            collision.gameObject.GetComponent<Fire>().Hit();
         }
     }
 
@@ -343,17 +343,17 @@ public class PlayerControl : BaseState
                 rb.velocity = Vector3.zero;
                 anim.SetTrigger("swallow");
                 swObj = SwallowableObj[0];
-                // Swallowing the rival costs them 15 points and hides them; rset brings them back
-                // after 5 seconds.
+                // Swallowing the rival costs them 15 points and hides them; RespawnRival brings them
+                // back after 5 seconds.
                 swObj.GetComponent<PlayerControl>().goal -= 15;
                 swObj.SetActive(false);
-                StartCoroutine("rset");
+                StartCoroutine("RespawnRival");
                 IsControl = false;
                 StopCoroutine("Swallowing");
                 StartCoroutine(Swallowing());
                 SwallowableObj.Remove(swObj);
-                // Sets the rival's Resurrection timer to 5 seconds, the same length as rset's
-                // wait.
+                // Sets the rival's Resurrection timer to 5 seconds, the same length as
+                // RespawnRival's wait.
                 GameObject.Find("Resurrection").GetComponent<Resurrection>().p2 = 5f;
             }
             //当可吞噬物是敌人且按下了对应的键盘key值
@@ -376,10 +376,10 @@ public class PlayerControl : BaseState
                 StopCoroutine("Swallowing");
                 StartCoroutine(Swallowing());
                 SwallowableObj.Remove(swObj);
-                // Scale factor 1.4 makes the player look full; fatortin applies it with the
+                // Scale factor 1.4 makes the player look full; FatOrThin applies it with the
                 // current facing.
                 demaping = 1.4f;
-                fatortin();
+                FatOrThin();
             }
             else if (Input.GetKeyDown("k") && SwallowableObj[0].tag == "fish" && !IsSwallowing)
             {
@@ -400,7 +400,7 @@ public class PlayerControl : BaseState
                 IsSwallowing = true;
 
                 demaping = 1.4f;
-                fatortin();
+                FatOrThin();
                 StopCoroutine("Swallowing");
                 StartCoroutine(Swallowing());
                 isswallowfish = true;
@@ -420,7 +420,7 @@ public class PlayerControl : BaseState
                 swObj = SwallowableObj[0];
                 swObj.GetComponent<PlayerControl>().goal -= 15;
                 swObj.SetActive(false);
-                StartCoroutine("rset");
+                StartCoroutine("RespawnRival");
                 IsControl = false;
                 StopCoroutine("Swallowing");
                 StartCoroutine(Swallowing());
@@ -444,7 +444,7 @@ public class PlayerControl : BaseState
                 StartCoroutine(Swallowing());
                 SwallowableObj.Remove(swObj);
                 demaping = 1.4f;
-                fatortin();
+                FatOrThin();
             }
             else if (Input.GetKeyDown(KeyCode.DownArrow) && SwallowableObj[0].tag == "fish" && !IsSwallowing)
             {
@@ -463,7 +463,7 @@ public class PlayerControl : BaseState
                 IsSwallowing = true;
 
                 demaping = 1.4f;
-                fatortin();
+                FatOrThin();
                 StopCoroutine("Swallowing");
                 StartCoroutine(Swallowing());
                 isswallowfish = true;
@@ -490,7 +490,7 @@ public class PlayerControl : BaseState
             Instantiate(fish, gun.position, gun.rotation);
             demaping = 1f;
             IsSwallowing = false;
-            fatortin();
+            FatOrThin();
 
         }
         //如果吃了东西
@@ -521,7 +521,7 @@ public class PlayerControl : BaseState
                 swObj.transform.localScale = new Vector3(-1, 1, 1);
                 swObj = null;
                 demaping = 1f;
-                fatortin();
+                FatOrThin();
             }
             //吃到了可吞噬物，但是镜头朝左
             else if (!face && Input.GetKeyDown("j"))
@@ -542,7 +542,7 @@ public class PlayerControl : BaseState
                 swObj.transform.localScale = new Vector3(1, 1, 1);
                 swObj = null;
                 demaping = 1f;
-                fatortin();
+                FatOrThin();
             }
         }
     }
@@ -551,7 +551,7 @@ public class PlayerControl : BaseState
     /// Re-applies facing with the current demaping; facing right uses negative X scale, matching
     /// Face.
     /// </summary>
-    public void fatortin()
+    public void FatOrThin()
     {
         if (face)
         {
@@ -584,7 +584,7 @@ public class PlayerControl : BaseState
             Instantiate(fish, gun.position, gun.rotation);
             demaping = 1f;
             IsSwallowing = false;
-            fatortin();
+            FatOrThin();
 
         }
         //如果吃了东西
@@ -620,7 +620,7 @@ public class PlayerControl : BaseState
                 swObj.transform.localScale = new Vector3(-1, 1, 1);
                 swObj = null;
                 demaping = 1f;
-                fatortin();
+                FatOrThin();
             }
             //吃到了可吞噬物，但是镜头朝左
             else if (!face && Input.GetKeyDown(KeyCode.LeftArrow))
@@ -647,7 +647,7 @@ public class PlayerControl : BaseState
                 swObj.transform.localScale = new Vector3(1, 1, 1);
                 swObj = null;
                 demaping = 1f;
-                fatortin();
+                FatOrThin();
             }
         }
     }
@@ -698,7 +698,7 @@ public class PlayerControl : BaseState
     /// Half-second stun: control is removed, then restored; a second call while running restores
     /// control when the first one ends.
     /// </summary>
-    public IEnumerator TU()
+    public IEnumerator Stun()
     {
         IsControl = false;
         float f = 0.5f;
@@ -708,11 +708,11 @@ public class PlayerControl : BaseState
             yield return null;
         }
         IsControl = true;
-        StopCoroutine("TU");
+        StopCoroutine("Stun");
     }
     public void hited()
     {
-        StartCoroutine("TU");
+        StartCoroutine("Stun");
     }
 
     public IEnumerator Dist()
@@ -732,7 +732,7 @@ public class PlayerControl : BaseState
     /// After 5 s the swallowed rival is shown again and its spawn point is triggered; Born2 is used
     /// for the first player's rival and Born1 for the second's.
     /// </summary>
-    public IEnumerator rset()
+    public IEnumerator RespawnRival()
     {
         GameObject rival = swObj;
         float f = 5;
@@ -744,15 +744,15 @@ public class PlayerControl : BaseState
         rival.SetActive(true);
         if (PlayerChoice)
         {
-            GameObject.Find("Born2").GetComponent<Born>().sttt();
+            GameObject.Find("Born2").GetComponent<Born>().Respawn();
             rival.transform.localScale = new Vector3(-1, 1, 1);
         }
         else if (!PlayerChoice)
         {
-            GameObject.Find("Born1").GetComponent<Born>().sttt();
+            GameObject.Find("Born1").GetComponent<Born>().Respawn();
             rival.transform.localScale = new Vector3(1, 1, 1);
         }
-        StopCoroutine("rset");
+        StopCoroutine("RespawnRival");
     }
 
 }

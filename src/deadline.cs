@@ -10,12 +10,12 @@ public class deadline : MonoBehaviour
             // moved.
             if (collision.gameObject.name == "Player1")
             {
-                GameObject.Find("Born1").GetComponent<Born>().sttt();
+                GameObject.Find("Born1").GetComponent<Born>().Respawn();
                 collision.gameObject.GetComponent<PlayerControl>().rb.velocity = Vector3.zero;
             }
             else if(collision.gameObject.name == "Player2")
             {
-                GameObject.Find("Born2").GetComponent<Born>().sttt();
+                GameObject.Find("Born2").GetComponent<Born>().Respawn();
                 collision.gameObject.GetComponent<PlayerControl>().rb.velocity = Vector3.zero;
             }
         }

@@ -12,7 +12,7 @@ public class windmill : MonoBehaviour
             // Latching first means any later bullet hit is ignored, so this runs only once.
             isstart = true;
             animator.SetTrigger("hit");
-            collision.gameObject.GetComponent<Fire>().start();
+            collision.gameObject.GetComponent<Fire>().Hit();
             GameObject.Find("ship").GetComponent<ship>().isstart = true;
         }
     }
