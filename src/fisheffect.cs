@@ -70,7 +70,7 @@ public class fisheffect : MonoBehaviour
             ishit = true;
             // The offset is flipped once for a right-facing player so Update can subtract it from
             // the parent position.
-            now= (Vector3)transform.position-collision.gameObject.transform.position;
+            now= transform.position-collision.gameObject.transform.position;
             rb.velocity = Vector2.zero;
             col.enabled = false;
             

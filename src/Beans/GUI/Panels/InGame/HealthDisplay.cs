@@ -27,7 +27,7 @@ namespace Beans.GUI.Panels.InGame
             for (int i = 1; i <= Hearts.Length; i++)
             {
                 // Casts avoid integer division; a maxhp of 0 gives an infinite or NaN ratio.
-                if ((float)i / Hearts.Length <= (float)PlayerHealthPoint.currenthp / (float)PlayerHealthPoint.maxhp)
+                if ((float)i / Hearts.Length <= (float)PlayerHealthPoint.currenthp / PlayerHealthPoint.maxhp)
                 {
                     Hearts[i - 1].sprite = HeartFull;
                 }
